@@ -148,6 +148,12 @@ public class GUIscript2 : MonoBehaviour
 		{
 			SoundsMute();
 		}
+		else if (scriptEndTimer.script2.eruption == true)
+		{
+			// The timer reports the end of level3's countdown once; the eruption dialog takes it.
+			exitToMMvolcano = true;
+			scriptEndTimer.script2.eruption = false;
+		}
 
 		// Runs once per change. Unpausing restores time scale 1 and the pause icon and closes the
 		// exit dialog. Pausing stops time and shows the play icon.

@@ -60,7 +60,7 @@ public class timer : MonoBehaviour
 		if (LevelName2 != "level3")
 		{
 			hours = (int)(guiTime / 3600);
-			minutes = (int)(guiTime / 60);
+			minutes = (int)(guiTime / 60) % 60;
 			// Example: guiTime 75.3 gives minutes 1 and seconds 15.
 			seconds = (int)(guiTime % 60);
 			fraction = (int)((guiTime * 100) % 100);

@@ -76,8 +76,9 @@ public class GameTests
 	[Fact]
 	public void ClockCountsFromTheStartLine()
 	{
-		string[] frames = Play("click PLAY\nclick LEVEL 1\nshow\nenter start\nwait 75\nshow\n");
-		Assert.Contains("Label \"0:01:15\" timerStyle", frames[^1]);
+		string[] frames = Play("click PLAY\nclick LEVEL 1\nshow\nenter start\nwait 75\nshow\nwait 3530\nshow\n");
+		Assert.Contains("Label \"0:01:15\" timerStyle", frames[^2]);
+		Assert.Contains("Label \"1:00:05\" timerStyle", frames[^1]);
 	}
 
 	[Fact]
@@ -105,14 +106,21 @@ public class GameTests
 		Assert.StartsWith("menu]", frames[10]);
 	}
 
-	[Fact]
-	public void Level3WarningHoldsTheJoysticksUntilClosed()
+	// Finishes levels 1 to 4 in a new prefs file, so level3 is open, and returns the file.
+	private static string UnlockLevel3()
 	{
 		string prefs = Path.GetTempFileName();
 		for (int level = 1; level <= 4; level++)
 		{
 			Play("click PLAY\nclick LEVEL " + level + "\nshow\nenter finish\n", prefs);
 		}
+		return prefs;
+	}
+
+	[Fact]
+	public void Level3WarningHoldsTheJoysticksUntilClosed()
+	{
+		string prefs = UnlockLevel3();
 		foreach (string close in new[] { "click MenuStyle", "escape" })
 		{
 			string[] frames = Play("click PLAY\nclick LEVEL 5\nshow\n" + close + "\nshow\n", prefs);
@@ -121,5 +129,19 @@ public class GameTests
 			Assert.Contains("joysticks on", frames[5]);
 			Assert.DoesNotContain("VOLCANO", frames[5]);
 		}
+	}
+
+	[Fact]
+	public void Level3EruptsAfterTenMinutesAndItsDialogRetriesOrLeaves()
+	{
+		string prefs = UnlockLevel3();
+		string eruption = "click PLAY\nclick LEVEL 5\nshow\nclick MenuStyle\nenter start\nwait 600\nshow\n";
+		string[] frames = Play(eruption + "click buttonStajl\nshow\n", prefs);
+		Assert.Contains("Button menu2Style", frames[^3]);
+		Assert.Contains("Button buttonStajl", frames[^3]);
+		Assert.StartsWith("level3] timeScale 1 volume 1 joysticks off", frames[^1]);
+		Assert.Contains("VOLCANO ERUPTION", frames[^1]);
+		frames = Play(eruption + "escape\nshow\n", prefs);
+		Assert.StartsWith("menu]", frames[^1]);
 	}
 }

@@ -141,9 +141,6 @@ public class GUIscript2 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// Always true, so each comparison with fromEditor is just the bool itself.
-		bool fromEditor = true;
-
 		if (whatLevelIsLoaded == "menu")
 		{
 			SoundsMute();
@@ -171,18 +168,18 @@ public class GUIscript2 : MonoBehaviour
 			pauseStyleSwitch = playStyle;
 		}
 
-		if (Input.GetKeyUp(KeyCode.Escape) == fromEditor &&
+		if (Input.GetKeyUp(KeyCode.Escape) == true &&
 			whatLevelIsLoaded != "menu")
 		{
 			pausefunction = true;
 			exitToMM = true;
 			// On level3, Escape dismisses a still-open warning so the joysticks come back. If the
 			// eruption dialog is showing, it goes straight to the menu.
-			if (volcanoPopup == fromEditor && whatLevelIsLoaded == "level3")
+			if (volcanoPopup == true && whatLevelIsLoaded == "level3")
 			{
 				CloseVolcanoPopup();
 			}
-			if (exitToMMvolcano == fromEditor && whatLevelIsLoaded == "level3")
+			if (exitToMMvolcano == true && whatLevelIsLoaded == "level3")
 			{
 				exitToMM = false;
 				exitToMMvolcano = false;

@@ -1,7 +1,5 @@
-using System;
 using UnityEngine;
 
-[Serializable]
 public class EndTimer2 : MonoBehaviour
 {
 	public GUIscript2 script;

@@ -59,8 +59,8 @@ public class EndTimer2 : MonoBehaviour
 		if (loadedLevelName == "level1")
 		{
 			// Keys are the slot index followed by a suffix, as in "0HScore" and "1HScore"; slot 0
-			// is the best time. The loop has no break, so a carried time is compared against every
-			// later slot.
+			// is the best time. A carried time is compared against every later slot until an empty
+			// slot takes it.
 			for (i = 0; i < 2; i++)
 			{
 				if (PlayerPrefs.HasKey(i + "HScore"))
@@ -78,18 +78,24 @@ public class EndTimer2 : MonoBehaviour
 						newScore = oldScore;
 						newScoreHMS = oldScoreString;
 						Debug.Log("New Record ?");
-						newRecord = true;
+						if (i == 0)
+						{
+							newRecord = true;
+						}
 					}
 				}
 				else
 				{
-					// An empty slot takes whatever time is being carried. On a first finish both
-					// slots are empty, so both receive the same time.
+					// An empty slot takes whatever time is being carried, and nothing is left to
+					// carry. A first finish fills slot 0 alone.
 					PlayerPrefs.SetFloat(i + "HScore", newScore);
 					PlayerPrefs.SetString(i + "HScoreString", newScoreHMS);
-					// A later empty slot sets this back to false even if an earlier slot was
-					// beaten in the same call.
-					newRecord = false;
+					// A first finish is no record; beating slot 0 earlier in this call still is one.
+					if (i == 0)
+					{
+						newRecord = false;
+					}
+					break;
 				}
 			}
 		}
@@ -108,14 +114,21 @@ public class EndTimer2 : MonoBehaviour
 						newScore = oldScore;
 						newScoreHMS = oldScoreString;
 						Debug.Log("New Record ?");
-						newRecord = true;
+						if (i == 0)
+						{
+							newRecord = true;
+						}
 					}
 				}
 				else
 				{
 					PlayerPrefs.SetFloat(i + "HScoreHedge", newScore);
 					PlayerPrefs.SetString(i + "HScoreStringHedge", newScoreHMS);
-					newRecord = false;
+					if (i == 0)
+					{
+						newRecord = false;
+					}
+					break;
 				}
 			}
 		}
@@ -134,14 +147,21 @@ public class EndTimer2 : MonoBehaviour
 						newScore = oldScore;
 						newScoreHMS = oldScoreString;
 						Debug.Log("New Record ?");
-						newRecord = true;
+						if (i == 0)
+						{
+							newRecord = true;
+						}
 					}
 				}
 				else
 				{
 					PlayerPrefs.SetFloat(i + "HScoreRainy", newScore);
 					PlayerPrefs.SetString(i + "HScoreStringRainy", newScoreHMS);
-					newRecord = false;
+					if (i == 0)
+					{
+						newRecord = false;
+					}
+					break;
 				}
 			}
 		}
@@ -160,14 +180,21 @@ public class EndTimer2 : MonoBehaviour
 						newScore = oldScore;
 						newScoreHMS = oldScoreString;
 						Debug.Log("New Record ?");
-						newRecord = true;
+						if (i == 0)
+						{
+							newRecord = true;
+						}
 					}
 				}
 				else
 				{
 					PlayerPrefs.SetFloat(i + "HScoreCircle", newScore);
 					PlayerPrefs.SetString(i + "HScoreStringCircle", newScoreHMS);
-					newRecord = false;
+					if (i == 0)
+					{
+						newRecord = false;
+					}
+					break;
 				}
 			}
 		}
@@ -186,14 +213,21 @@ public class EndTimer2 : MonoBehaviour
 						newScore = oldScore;
 						newScoreHMS = oldScoreString;
 						Debug.Log("New Record ?");
-						newRecord = true;
+						if (i == 0)
+						{
+							newRecord = true;
+						}
 					}
 				}
 				else
 				{
 					PlayerPrefs.SetFloat(i + "HScoreVolcano", newScore);
 					PlayerPrefs.SetString(i + "HScoreStringVolcano", newScoreHMS);
-					newRecord = false;
+					if (i == 0)
+					{
+						newRecord = false;
+					}
+					break;
 				}
 			}
 		}

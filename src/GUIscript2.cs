@@ -271,9 +271,12 @@ public class GUIscript2 : MonoBehaviour
 				CreditsMenu = false;
 				menuStart = true;
 			}
-			// A falling offset moves the label up inside the area, which clips it, so the text
-			// scrolls at speed pixels per second.
-			offset -= Time.deltaTime * speed;
+			// A falling offset moves the label up inside the area, which clips it. It falls on the
+			// repaint event alone, once a frame, so the text scrolls at speed pixels per second.
+			if (Event.current.type == EventType.Repaint)
+			{
+				offset -= Time.deltaTime * speed;
+			}
 			GUI.DrawTexture(new Rect(Screen.width/2 - Screen.width/2.5f, Screen.height/2 - Screen.height/2.5f, Screen.width/1.25f, Screen.height/1.25f), askingBackgr);
 			yesno.normal.textColor = Color.white;
 			GUILayout.BeginArea(new Rect(Screen.width/2 - Screen.width/3, Screen.height/2 - Screen.height/3.6f, Screen.width/1.5f, Screen.height/1.8f), "", asking);
